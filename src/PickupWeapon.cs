@@ -93,7 +93,7 @@ public class PickupWeapon : Photon.MonoBehaviour {
 				
 					// In multiplayer the pickup happens only when the player is unarmed. Otherwise
 					// the weapon stays on the floor.
-					if(playerWeapon.weaponType == PlayerWeapon.WeaponType.NoWeapon)
+					if(playerWeapon.weaponType == PlayerWeapon.WeaponType.Disarmed)
 					{
 						playerWeapon.PickupWeapon (weaponType, currentAmmoAmount, this.transform.position, true);			
 						// PhotonNetwork.Destroy removes the object for every client in the room.
@@ -126,7 +126,7 @@ public class PickupWeapon : Photon.MonoBehaviour {
 										
 						PlayerWeapon playerWeapon = coll.gameObject.GetComponentInChildren<PlayerWeapon> ();
 					
-						if(playerWeapon.weaponType == PlayerWeapon.WeaponType.NoWeapon)
+						if(playerWeapon.weaponType == PlayerWeapon.WeaponType.Disarmed)
 						{
 							playerWeapon.PickupWeapon (weaponType, currentAmmoAmount, this.transform.position, true);			
 							PhotonNetwork.Destroy (this.gameObject);			

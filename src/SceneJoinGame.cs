@@ -36,8 +36,6 @@ public class SceneJoinGame : MonoBehaviour {
                 AddInputDevice(inputDevice);
                 AudioManager.Instance.BtnClick();
 
-                // gameStarted is never set to true, so each new join starts another coroutine and
-                // another load.
                 if (!gameStarted)
                 {
                     StartGame();
@@ -133,6 +131,7 @@ public class SceneJoinGame : MonoBehaviour {
 
     public void StartGame()
     {
+        gameStarted = true;
         StartCoroutine(StartGameCoroutine());
     }
 

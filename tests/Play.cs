@@ -1,0 +1,51 @@
+// Drives the game as a player would: the example's scenes and commands, then frames.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+    public static StringWriter Output;
+
+    /// <summary>A fresh game at SceneEarlyAccess, after its first frame.</summary>
+    public static void Start(bool mobile = false, bool survival = false)
+    {
+        Engine.Reset();
+        UnityEngine.Random.InitState(7);
+        Output = new StringWriter();
+        Console.SetOut(Output);
+        Scenes.Register(mobile, survival);
+        Engine.LoadScene("SceneEarlyAccess");
+        Program.Wait(Program.Frame);
+    }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines) Program.Run(line);
+    }
+
+    /// <summary>The keyboard player joins and picks the first character.</summary>
+    public static PlayerController Level(bool mobile = false, bool survival = false)
+    {
+        Start(mobile, survival);
+        if (mobile) Do("load LevelMain", "wait 0.1");
+        else Do("load SceneJoinGame", "press Return", "wait 0.2", "press Return", "wait 0.1");
+        return Find<PlayerController>();
+    }
+
+    public static T Find<T>(string name = null) where T : class { return All<T>(name).FirstOrDefault(); }
+
+    public static T[] All<T>(string name = null) where T : class
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy && (name == null || o.name == name))
+            .Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+    }
+
+    public static string Text(string name) { return Find<UnityEngine.UI.Text>(name).text; }
+
+    public static bool Printed(string text) { return Output.ToString().Contains(text); }
+}
