@@ -85,7 +85,7 @@ public static class Program
             foreach (Component c in o.GetComponents<Component>().Where(c => !(c is Transform)))
             {
                 IEnumerable<string> values = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
-                    .Where(f => f.DeclaringType != typeof(UnityEngine.Object) && (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)
+                    .Where(f => (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)
                         || f.FieldType.IsValueType && f.FieldType.Namespace == "UnityEngine" || typeof(IDictionary).IsAssignableFrom(f.FieldType)))
                     .Select(f => f.Name + "=" + Format(f.GetValue(c)));
                 Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", values));

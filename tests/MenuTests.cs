@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using InControl;
 using UnityEngine;
@@ -23,5 +24,73 @@ public class MenuTests
         Play.Do("wait 0.2");
         Assert.NotNull(GameObject.Find("BtnGreenlight"));
         Assert.Null(GameObject.Find("InControl"));
+    }
+}
+
+public class JoinAndChooseTests
+{
+    [Fact]
+    public void KeyboardAndGamepadJoinOnceEachUpToMaxPlayers()
+    {
+        Play.Start();
+        Play.Do("load SceneJoinGame", "press Return");
+        GameManager game = GameManager.Instance;
+        Assert.Same(game.keyboardListener, Assert.Single(game.playerActions));
+        Play.Do("press Return");
+        Assert.Single(game.playerActions);
+        Play.Do("press Action3");
+        Assert.Equal(2, game.playerActions.Count);
+        Assert.Same(InputManager.ActiveDevice, game.playerActions[1].Device);
+        new InputDevice().Hold(InputControlType.Action3, true);
+        Engine.Step(Program.Frame);
+        Assert.Equal(2, game.playerActions.Count);
+        Play.Do("wait 0.1");
+        Assert.NotNull(Play.Find<SceneChooseCharacters>());
+        Assert.Equal(1, Play.Output.ToString().Split("scene: SceneChooseCharacters").Length - 1);
+    }
+
+    [Fact]
+    public void EscapeLeavesTheJoinScreen()
+    {
+        Play.Start();
+        Play.Do("load SceneJoinGame", "press Escape");
+        Assert.NotNull(GameObject.Find("BtnGreenlight"));
+    }
+
+    [Fact]
+    public void ArrowsWrapTheHighlightAndReturnPicksTheCharacter()
+    {
+        Play.Start();
+        Play.Do("load SceneJoinGame", "press Return", "wait 0.2");
+        Button[] buttons = Play.Find<SceneChooseCharacters>().buttonsNavigation;
+        foreach (var step in new[] { ("DownArrow", 1), ("RightArrow", 2), ("S", 0), ("UpArrow", 2), ("LeftArrow", 1) })
+        {
+            Play.Do("press " + step.Item1);
+            Assert.Equal(new[] { step.Item2 }, Enumerable.Range(0, 3).Where(i => buttons[i].highlighted));
+        }
+        Assert.True(Play.Printed("sound: btnHover"));
+        Play.Do("press Return", "wait 0.1");
+        Assert.True(Play.Printed("sound: btnClick"));
+        Assert.Equal(1, GameManager.Instance.characterType);
+        Assert.NotNull(Play.Find<PlayerController>("PlayerScientist(Clone)"));
+    }
+
+    [Fact]
+    public void EscapeAndTheBackButtonReturnToTheMainMenu()
+    {
+        Play.Start();
+        Play.Do("load SceneJoinGame", "press Return", "wait 0.2", "press Escape");
+        Assert.NotNull(GameObject.Find("BtnGreenlight"));
+        Play.Do("load SceneChooseCharacters", "press UpArrow", "press Return");
+        Assert.NotNull(GameObject.Find("BtnGreenlight"));
+    }
+
+    [Fact]
+    public void GreenlightOpensTheProjectPage()
+    {
+        Play.Start();
+        UnityEngine.EventSystems.ExecuteEvents.Execute(GameObject.Find("BtnGreenlight"), new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.submitHandler);
+        Assert.True(Play.Printed("open URL: https://"));
+        Assert.True(Play.Printed("sound: btnClick"));
     }
 }

@@ -32,9 +32,29 @@ static class Play
     public static PlayerController Level(bool mobile = false, bool survival = false)
     {
         Start(mobile, survival);
+        Input.mousePosition = new Vector3(640, 360, 0);
         if (mobile) Do("load LevelMain", "wait 0.1");
         else Do("load SceneJoinGame", "press Return", "wait 0.2", "press Return", "wait 0.1");
         return Find<PlayerController>();
+    }
+
+    /// <summary>Holds the keys for that long, the mouse kept on a world point.</summary>
+    public static void HoldAiming(Func<Vector3> target, float seconds, params string[] keys)
+    {
+        foreach (string key in keys) Input.keys.Add(key);
+        for (int i = 0; i < seconds / Program.Frame; i++)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(target());
+            Engine.Step(Program.Frame);
+        }
+        foreach (string key in keys) Input.keys.Remove(key);
+    }
+
+    /// <summary>A player bullet where the target is, for hits that need no aim.</summary>
+    public static Bullet Shoot(Component target, string bullet = "BulletRevolverLevel01")
+    {
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(bullet), target.transform.position, Quaternion.identity);
+        return go.GetComponent<Bullet>();
     }
 
     public static T Find<T>(string name = null) where T : class { return All<T>(name).FirstOrDefault(); }

@@ -10,8 +10,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string nameValue;
         internal bool destroyed;
+
+        /// <summary>A component's name is its object's.</summary>
+        public string name
+        {
+            get { return this is Component ? ((Component)this).gameObject.name : nameValue; }
+            set { if (this is Component) ((Component)this).gameObject.name = value; else nameValue = value; }
+        }
 
         /// <summary>A destroyed object equals null, as in Unity.</summary>
         public static bool operator ==(Object a, Object b)
