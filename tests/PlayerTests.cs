@@ -40,9 +40,7 @@ public class PlayerTests
     [Fact]
     public void GamepadStickMovesItsPlayer()
     {
-        Play.Start();
-        Play.Do("load SceneJoinGame", "press Action3", "wait 0.2", "press Action3", "wait 0.1");
-        PlayerController player = Play.Find<PlayerController>();
+        PlayerController player = Play.Level(gamepad: true);
         Assert.NotNull(player.Actions.Device);
         Play.Do("hold LeftStickRight 0.25");
         Assert.True(player.transform.position.x > 0.9f);
