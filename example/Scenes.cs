@@ -22,7 +22,6 @@ public static class Scenes
             GameManager gameManager = Make("GameManager").AddComponent<GameManager>();
             gameManager.isMobileVersion = mobile;
             gameManager.modeType = survival ? 1 : 0;
-            gameManager.maxPlayers = 2;
             GameObject audio = Make("AudioManager");
             audio.AddComponent<AudioSource>();
             AudioManager audioManager = audio.AddComponent<AudioManager>();

@@ -42,6 +42,7 @@ public class EnemyTests
         Assert.True(obstacle == null);
         Assert.True(Play.Printed("sound: explosion"));
         Assert.NotNull(GameObject.Find("ExplosionParticleSystem(Clone)"));
+        Assert.Equal(CameraFollow.Instance.shakeAmountDeadEnemy, CameraFollow.Instance.shakeExplosionAmount);
 
         EnemyWorm worm = Play.Find<EnemyWorm>();
         Play.Shoot(worm).isEnemyShot = true;

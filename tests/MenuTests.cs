@@ -30,20 +30,24 @@ public class MenuTests
 public class JoinAndChooseTests
 {
     [Fact]
-    public void KeyboardAndGamepadJoinOnceEachUpToMaxPlayers()
+    public void KeyboardAndGamepadsJoinOnceEachUpToMaxPlayersAndTheChoiceLoadsOnce()
     {
         Play.Start();
-        Play.Do("load SceneJoinGame", "press Return");
+        Play.Do("load SceneJoinGame", "press Return Action3");
         GameManager game = GameManager.Instance;
-        Assert.Same(game.keyboardListener, Assert.Single(game.playerActions));
+        Assert.Contains(game.keyboardListener, game.playerActions);
+        Assert.Contains(game.playerActions, actions => actions.Device == InputManager.ActiveDevice);
         Play.Do("press Return");
-        Assert.Single(game.playerActions);
-        Play.Do("press Action3");
         Assert.Equal(2, game.playerActions.Count);
-        Assert.Same(InputManager.ActiveDevice, game.playerActions[1].Device);
-        new InputDevice().Hold(InputControlType.Action3, true);
-        Engine.Step(Program.Frame);
-        Assert.Equal(2, game.playerActions.Count);
+        game.maxPlayers = 3;
+        foreach (InputDevice pad in new[] { new InputDevice(), new InputDevice() })
+        {
+            pad.Hold(InputControlType.Action3, true);
+            Engine.Step(Program.Frame);
+            pad.Hold(InputControlType.Action3, false);
+            Engine.Step(Program.Frame);
+        }
+        Assert.Equal(3, game.playerActions.Count);
         Play.Do("wait 0.1");
         Assert.NotNull(Play.Find<SceneChooseCharacters>());
         Assert.Equal(1, Play.Output.ToString().Split("scene: SceneChooseCharacters").Length - 1);

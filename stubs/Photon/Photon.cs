@@ -14,7 +14,7 @@ namespace Photon
     }
 }
 
-public enum PhotonTargets { All, AllBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, AllBufferedViaServer }
 
 [AttributeUsage(AttributeTargets.Method)]
 public sealed class PunRPC : Attribute { }

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
         internal static bool buildingAssets, deferAwake;
-        static string pendingScene;
+        static readonly List<string> pendingScenes = new List<string>();
 
         /// <summary>Set by Application.Quit: the host's loop ends.</summary>
         public static bool quit;
@@ -53,7 +53,7 @@ namespace UnityEngine
         {
             foreach (GameObject o in objects.ToArray()) DestroyNow(o);
             scenes.Clear(); prefabs.Clear(); timers.Clear(); destroyQueue.Clear();
-            pendingScene = null; quit = false;
+            pendingScenes.Clear(); quit = false;
             Time.timeScale = 1; Time.timeAsDouble = 0; Time.frameCount = 0;
             Input.keys.Clear(); Input.mousePosition = Vector3.zero;
             InControl.InputManager.Reset();
@@ -62,7 +62,7 @@ namespace UnityEngine
 
         /// <summary>One frame of the given length: Start, FixedUpdate and the physics step (not
         /// while time stands still), Update, coroutines and delayed calls, LateUpdate, destroys and
-        /// a pending scene load.</summary>
+        /// the scene loads asked for.</summary>
         public static void Step(float seconds)
         {
             Time.frameCount++;
@@ -90,12 +90,8 @@ namespace UnityEngine
             ForEach(scripts, "LateUpdate");
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
             destroyQueue.Clear();
-            if (pendingScene != null)
-            {
-                string scene = pendingScene;
-                pendingScene = null;
-                LoadScene(scene);
-            }
+            foreach (string scene in pendingScenes.ToArray()) LoadScene(scene);
+            pendingScenes.Clear();
         }
 
         static bool Runs(MonoBehaviour s) { return s.enabled && s.awoken && !s.destroyed && s.gameObject.activeInHierarchy; }
@@ -174,7 +170,7 @@ namespace UnityEngine
             objects.Remove(go);
         }
 
-        internal static void LoadLater(string scene) { pendingScene = scene; }
+        internal static void LoadLater(string scene) { pendingScenes.Add(scene); }
 
         internal static GameObject Clone(GameObject original, Action<Transform> place)
         {
