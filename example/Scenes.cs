@@ -101,7 +101,7 @@ public static class Scenes
         {
             GameObject obstacle = Make("Obstacle", null, new Vector3(x, -4, 0));
             Sprite(obstacle, "Crate", 1, 1);
-            Trigger(obstacle, 0.5f);
+            obstacle.AddComponent<BoxCollider2D>().isTrigger = true;
             obstacle.AddComponent<EnemyHealth>().maxHP = 2;
             obstacle.AddComponent<Obstacle>().canBeDestroyed = true;
         }

@@ -68,7 +68,7 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.timeAsDouble += Time.deltaTime;
-            List<MonoBehaviour> scripts = objects.SelectMany(o => o.components).OfType<MonoBehaviour>()
+            List<MonoBehaviour> scripts = objects.SelectMany(ScriptsOf)
                 .OrderBy(s => s.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
             foreach (MonoBehaviour s in scripts)
                 if (Runs(s) && !s.started) { s.started = true; Send(s, "Start"); }
@@ -102,7 +102,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the script's method of that name, private ones too, if it has one.</summary>
-        public static void Send(MonoBehaviour script, string message, params object[] args)
+        internal static void Send(MonoBehaviour script, string message, params object[] args)
         {
             string key = script.GetType().FullName + "." + message + "/" + args.Length;
             MethodInfo method;
@@ -117,9 +117,9 @@ namespace UnityEngine
         }
 
         /// <summary>Sends the message to every awake script of every active object.</summary>
-        public static void SendToAll(string message)
+        internal static void SendToAll(string message)
         {
-            foreach (MonoBehaviour s in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour s in objects.SelectMany(ScriptsOf).ToList())
                 if (s.awoken && !s.destroyed && s.gameObject.activeInHierarchy) Send(s, message);
         }
 
@@ -128,14 +128,14 @@ namespace UnityEngine
         internal static void Awaken(GameObject o)
         {
             if (o.isAsset || o.destroyed || !o.activeInHierarchy) return;
-            foreach (MonoBehaviour s in o.components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour s in ScriptsOf(o))
                 if (!s.awoken) { s.awoken = true; Send(s, "Awake"); }
             foreach (Transform child in o.transform.children.ToArray()) Awaken(child.gameObject);
         }
 
         internal static void StopCoroutines(GameObject o)
         {
-            foreach (MonoBehaviour s in o.components.OfType<MonoBehaviour>()) s.coroutines.Clear();
+            foreach (MonoBehaviour s in ScriptsOf(o)) s.coroutines.Clear();
             foreach (Transform child in o.transform.children) StopCoroutines(child.gameObject);
         }
 

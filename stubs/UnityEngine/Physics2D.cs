@@ -65,10 +65,14 @@ namespace UnityEngine
 
         static void Send(KeyValuePair<Collider2D, Collider2D> pair, string message)
         {
-            foreach (MonoBehaviour s in pair.Key.gameObject.components.OfType<MonoBehaviour>().ToList())
-                if (s.enabled && s.awoken && s.started) Engine.Send(s, message, pair.Value);
-            foreach (MonoBehaviour s in pair.Value.gameObject.components.OfType<MonoBehaviour>().ToList())
-                if (s.enabled && s.awoken && s.started) Engine.Send(s, message, pair.Key);
+            Send(pair.Key, pair.Value, message);
+            Send(pair.Value, pair.Key, message);
+        }
+
+        static void Send(Collider2D to, Collider2D other, string message)
+        {
+            foreach (MonoBehaviour s in Engine.ScriptsOf(to.gameObject))
+                if (s.enabled && s.awoken && s.started) Engine.Send(s, message, other);
         }
 
         static bool Overlap(Collider2D a, Collider2D b)
