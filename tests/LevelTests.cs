@@ -29,6 +29,8 @@ public class LevelTests
         Play.Do("press P", "press DownArrow", "press Return");
         Assert.NotNull(GameObject.Find("BtnGreenlight"));
         Assert.Equal(1, Time.timeScale);
+        Assert.Empty(Play.All<PlayerController>());
+        Assert.Null(GameObject.Find("Crosshair"));
     }
 
     [Fact]
