@@ -10,15 +10,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        string nameValue;
         internal bool destroyed;
 
-        /// <summary>A component's name is its object's.</summary>
-        public string name
-        {
-            get { return this is Component ? ((Component)this).gameObject.name : nameValue; }
-            set { if (this is Component) ((Component)this).gameObject.name = value; else nameValue = value; }
-        }
+        public virtual string name { get; set; }
 
         /// <summary>A destroyed object equals null, as in Unity.</summary>
         public static bool operator ==(Object a, Object b)
@@ -128,6 +122,8 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
+        /// <summary>A component's name is its object's.</summary>
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } }
         public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
