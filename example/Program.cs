@@ -61,7 +61,7 @@ public static class Program
 
     /// <summary>A gamepad control's name holds it on the gamepad, attaching one if none is;
     /// any other name is a key or mouse button.</summary>
-    static void Hold(IEnumerable<string> names, bool down)
+    public static void Hold(IEnumerable<string> names, bool down)
     {
         foreach (string name in names)
         {

@@ -42,13 +42,13 @@ static class Play
     /// <summary>Holds the keys for that long, the mouse kept on a world point.</summary>
     public static void HoldAiming(Func<Vector3> target, float seconds, params string[] keys)
     {
-        foreach (string key in keys) Input.keys.Add(key);
+        Program.Hold(keys, true);
         for (int i = 0; i < seconds / Program.Frame; i++)
         {
             Input.mousePosition = Camera.main.WorldToScreenPoint(target());
             Engine.Step(Program.Frame);
         }
-        foreach (string key in keys) Input.keys.Remove(key);
+        Program.Hold(keys, false);
     }
 
     /// <summary>A player bullet where the target is, for hits that need no aim.</summary>
@@ -56,6 +56,11 @@ static class Play
     {
         GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(bullet), target.transform.position, Quaternion.identity);
         return go.GetComponent<Bullet>();
+    }
+
+    public static GameObject[] Children(Component parent)
+    {
+        return Engine.Objects.Where(o => o.transform.parent == parent.transform).ToArray();
     }
 
     public static T Find<T>(string name = null) where T : class { return All<T>(name).FirstOrDefault(); }

@@ -9,7 +9,7 @@ public class PlayerTests
     public void LevelStartSpawnsTheChosenPlayerWithItsTextsLightCrosshairCameraAndHud()
     {
         PlayerController player = Play.Level();
-        Assert.True(Play.Find<MapIsland>().transform.childCount() >= 40);
+        Assert.True(Play.Children(Play.Find<MapIsland>()).Length >= 40);
         Assert.Single(Play.All<PlayerController>());
         Assert.Equal("PlayerSoldier(Clone)", player.name);
         Assert.Same(GameManager.Instance.keyboardListener, player.Actions);
@@ -168,13 +168,5 @@ public class PlayerTests
         Assert.Null(GameObject.Find("BtnGreenlight"));
         Play.Do("wait 0.2");
         Assert.NotNull(GameObject.Find("BtnGreenlight"));
-    }
-}
-
-static class TransformCount
-{
-    public static int childCount(this Transform transform)
-    {
-        return Engine.Objects.Count(o => o.transform.parent == transform);
     }
 }

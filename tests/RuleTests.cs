@@ -33,7 +33,7 @@ public class RuleTests
     {
         Play.Level();
         MapIsland island = Play.Find<MapIsland>();
-        Vector3[] tiles = Engine.Objects.Where(o => o.transform.parent == island.transform).Select(o => o.transform.position).ToArray();
+        Vector3[] tiles = Play.Children(island).Select(o => o.transform.position).ToArray();
         Assert.True(tiles.Length >= island.numberOfGroundTilesToSpawn);
         Assert.Contains(Vector3.zero, tiles);
         Assert.All(tiles, t => Assert.Contains(tiles, n => Mathf.Abs(Vector2.Distance(t, n) - 4) < 0.001f));
