@@ -8,6 +8,8 @@ using System.Linq;
 using System.Reflection;
 using InControl;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -44,11 +46,12 @@ public static class Program
                 stick.Push(Vector2.zero, false);
                 break;
             case "tap": Touch().GetZone(int.Parse(a[0])).Touch(); Wait(Frame); break;
+            case "click": Click(a[0]); Wait(Frame); break;
             case "wait": Wait(Number(a[0])); break;
             case "load": Engine.LoadScene(a[0]); break;
             case "quit": Engine.quit = true; break;
             case "show": Show(a.Length > 0 ? a[0] : string.Empty); break;
-            default: Console.WriteLine("commands: press, hold, mouse, stick, tap, wait, load, show, quit"); break;
+            default: Console.WriteLine("commands: press, hold, mouse, stick, tap, click, wait, load, show, quit"); break;
         }
     }
 
@@ -77,15 +80,24 @@ public static class Program
         return Engine.Objects.Select(o => o.GetComponent<TouchController>()).First(t => t != null);
     }
 
+    /// <summary>The mouse enters the active button of that name and clicks it.</summary>
+    static void Click(string name)
+    {
+        GameObject button = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && o.GetComponent<Button>() != null);
+        if (button == null) { Console.WriteLine("no active button: " + name); return; }
+        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+    }
+
     static void Show(string text)
     {
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy && o.name.Contains(text)).ToList())
         {
-            Console.WriteLine(o.name + " " + o.transform.position);
+            Console.WriteLine(o.name + " " + o.transform.position + " rotation " + o.transform.eulerAngles);
             foreach (Component c in o.GetComponents<Component>().Where(c => !(c is Transform)))
             {
                 IEnumerable<string> values = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
-                    .Where(f => (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)
+                    .Where(f => (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string) || f.FieldType == typeof(Sprite)
                         || f.FieldType.IsValueType && f.FieldType.Namespace == "UnityEngine" || typeof(IDictionary).IsAssignableFrom(f.FieldType)))
                     .Select(f => f.Name + "=" + Format(f.GetValue(c)));
                 Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", values));
@@ -95,6 +107,7 @@ public static class Program
 
     static string Format(object value)
     {
+        if (value is Sprite) return ((Sprite)value).name;
         IDictionary dictionary = value as IDictionary;
         if (dictionary == null) return value is float ? ((float)value).ToString("0.##", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture);
         return "{" + string.Join(" ", dictionary.Keys.Cast<object>().Select(k => k + ": " + Format(dictionary[k]))) + "}";

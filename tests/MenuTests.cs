@@ -93,7 +93,7 @@ public class JoinAndChooseTests
     public void GreenlightOpensTheProjectPage()
     {
         Play.Start();
-        UnityEngine.EventSystems.ExecuteEvents.Execute(GameObject.Find("BtnGreenlight"), new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.submitHandler);
+        Play.Do("click BtnGreenlight");
         Assert.True(Play.Printed("open URL: https://"));
         Assert.True(Play.Printed("sound: btnClick"));
     }

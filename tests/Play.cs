@@ -28,12 +28,13 @@ static class Play
         foreach (string line in lines) Program.Run(line);
     }
 
-    /// <summary>The keyboard player, or a gamepad's, joins and picks the first character.</summary>
+    /// <summary>The keyboard player, or a gamepad's, joins and picks the first character; a mobile
+    /// player taps it.</summary>
     public static PlayerController Level(bool mobile = false, bool survival = false, bool gamepad = false)
     {
         Start(mobile, survival);
         Input.mousePosition = new Vector3(640, 360, 0);
-        if (mobile) Do("load LevelMain", "wait 0.1");
+        if (mobile) Do("wait 3.1", "load SceneChooseCharacters", "click BtnPlayerSoldier", "wait 0.1");
         else if (gamepad) Do("load SceneJoinGame", "press Action3", "wait 0.2", "press Action3", "wait 0.1");
         else Do("load SceneJoinGame", "press Return", "wait 0.2", "press Return", "wait 0.1");
         return Find<PlayerController>();

@@ -92,10 +92,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Within 0..360, and never a negative zero.</summary>
         static float Degrees(double radians)
         {
             float d = (float)Math.Round(radians * Mathf.Rad2Deg, 4) % 360;
-            return d < 0 ? d + 360 : d;
+            return d < 0 ? d + 360 : Math.Abs(d);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

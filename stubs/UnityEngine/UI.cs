@@ -30,13 +30,14 @@ namespace UnityEngine.UI
         public Sprite sprite;
     }
 
-    /// <summary>Highlighted from pointer enter until pointer exit; submit clicks it.</summary>
-    public class Button : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, ISubmitHandler
+    /// <summary>Highlighted from pointer enter until pointer exit; a pointer click or submit clicks it.</summary>
+    public class Button : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler, ISubmitHandler
     {
         public UnityEvent onClick = new UnityEvent();
         public bool highlighted;
         public void OnPointerEnter(PointerEventData eventData) { highlighted = true; }
         public void OnPointerExit(PointerEventData eventData) { highlighted = false; }
+        public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
         public void OnSubmit(BaseEventData eventData) { onClick.Invoke(); }
     }
 }
@@ -63,6 +64,7 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
     public static class ExecuteEvents
@@ -71,6 +73,7 @@ namespace UnityEngine.EventSystems
 
         public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter((PointerEventData)d);
         public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit((PointerEventData)d);
+        public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
         public static readonly EventFunction<ISubmitHandler> submitHandler = (h, d) => h.OnSubmit(d);
 
         /// <summary>Calls the function on every handler of that kind on the target.</summary>
