@@ -134,12 +134,8 @@ public class MenuManager : MonoBehaviour {
 		//ativa ou desativa o timeScale baseado no bool isPause
 		Time.timeScale = isPaused ? 0f : 1f;
 
-		// Players and their crosshairs are kept across scene loads, so they are destroyed here, as
-		// PlayerController.RestartGame does.
-		foreach (GameObject player in GameObject.FindGameObjectsWithTag ("Player")) {
-			Destroy (player.GetComponent<PlayerController> ().playerCrosshairGO);
-			Destroy (player);
-		}
+		// Players and their crosshairs are kept across scene loads.
+		PlayerController.DestroyPlayers ();
 
 		PhotonNetwork.Disconnect ();
 

@@ -72,8 +72,8 @@ public class PlayerController : Photon.MonoBehaviour
 
     void Awake()
     {
-      // Kept across scene loads, which is why RestartGame and RestartGameCoroutine destroy this
-      // object themselves before loading the menu.
+      // Kept across scene loads, which is why DestroyPlayers destroys every player before the menu
+      // loads.
       DontDestroyOnLoad(gameObject);
     }
 
@@ -427,9 +427,7 @@ public class PlayerController : Photon.MonoBehaviour
       cameraFollowAttached = false;
       health = maxHealth;
 
-      // The crosshair also survives scene loads, so it must be destroyed here too.
-      Destroy(playerCrosshairGO);
-      Destroy(this.gameObject);
+      DestroyPlayers();
       // Disconnects before loading the menu, so the next game starts from a fresh connection.
       PhotonNetwork.Disconnect();
       PhotonNetwork.LoadLevel("MainMenu");
@@ -437,6 +435,9 @@ public class PlayerController : Photon.MonoBehaviour
 
 
     IEnumerator RestartGameCoroutine() {
+      // The player stays dead where it fell until the menu loads.
+      yield return new WaitForSeconds(3f);
+
       // Value reset
       isDead = false;
       gameObject.layer = 8;
@@ -444,13 +445,23 @@ public class PlayerController : Photon.MonoBehaviour
       cameraFollowAttached = false;
       health = maxHealth;
 
-      yield return new WaitForSeconds(3f);
-      Destroy(playerCrosshairGO);
-      Destroy(this.gameObject);
+      DestroyPlayers();
       PhotonNetwork.Disconnect();
       PhotonNetwork.LoadLevel("MainMenu");
     }
 
+
+    /// <summary>
+    /// Every player and its crosshair survive scene loads, so all of them are destroyed before the
+    /// menu loads, not only the one that restarts.
+    /// </summary>
+    public static void DestroyPlayers()
+    {
+      foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player")) {
+        Destroy(player.GetComponent<PlayerController>().playerCrosshairGO);
+        Destroy(player);
+      }
+    }
 
     void CreateCrosshair()
     {

@@ -131,9 +131,12 @@ public class PlayerTests
     }
 
     [Fact]
-    public void TouchAndBulletsHurtUntilDeathThenXGoesBackToTheMenu()
+    public void TouchAndBulletsHurtUntilDeathThenXGoesBackToTheMenuWithoutAnyPlayer()
     {
-        PlayerController player = Play.Level();
+        Play.Start();
+        Play.Do("load SceneJoinGame", "press Return", "press Action3", "wait 0.2", "press Return", "wait 0.1");
+        PlayerController player = Play.Find<PlayerController>();
+        Assert.Equal(2, Play.All<PlayerController>().Length);
         EnemyWorm worm = Play.Find<EnemyWorm>();
         worm.transform.position = player.transform.position;
         Play.Do("wait 0.05");
@@ -153,18 +156,25 @@ public class PlayerTests
         Assert.True(Play.Printed("sound: playerDead"));
         Play.Do("press X");
         Assert.NotNull(GameObject.Find("BtnGreenlight"));
-        Assert.True(player == null);
+        Assert.Empty(Play.All<PlayerController>());
+        Assert.Empty(Play.All<PlayerCrosshairGO>());
     }
 
     [Fact]
-    public void MobileDeathGoesBackToTheMenuAfterThreeSeconds()
+    public void MobileDeathStaysWhereItFellThenGoesBackToTheMenuAfterThreeSeconds()
     {
         PlayerController player = Play.Level(mobile: true);
         player.health = 1;
         Play.Shoot(player);
         Play.Do("wait 0.1");
         Assert.NotNull(GameObject.Find("CanvasGameOverMobile(Clone)"));
-        Play.Do("wait 2.8");
+        Vector3 fell = player.transform.position;
+        Play.Do("stick 0 0 -1 0.5");
+        Play.Shoot(player);
+        Play.Do("wait 2.3");
+        Assert.Equal(fell, player.transform.position);
+        Assert.True(player.isDead);
+        Assert.Equal(0, player.health);
         Assert.Null(GameObject.Find("BtnGreenlight"));
         Play.Do("wait 0.2");
         Assert.NotNull(GameObject.Find("BtnGreenlight"));
