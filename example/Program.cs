@@ -85,8 +85,9 @@ public static class Program
     {
         GameObject button = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && o.GetComponent<Button>() != null);
         if (button == null) { Console.WriteLine("no active button: " + name); return; }
-        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
-        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        PointerEventData pointer = new PointerEventData(EventSystem.current);
+        ExecuteEvents.Execute(button, pointer, ExecuteEvents.pointerEnterHandler);
+        ExecuteEvents.Execute(button, pointer, ExecuteEvents.pointerClickHandler);
     }
 
     static void Show(string text)
