@@ -218,8 +218,8 @@ public class EnemyAlienGround : Photon.MonoBehaviour
         }
         hited = true;
         hitTime = hitTimeReset;
-        // This reads enemyHealth even when the lookup above returned null.
-        if (enemyHealth.currentHP <= 0)
+        // Without an EnemyHealth in the parents the enemy never dies, whatever damage it takes.
+        if (enemyHealth != null && enemyHealth.currentHP <= 0)
         {
             Dead();   
         }         

@@ -379,7 +379,10 @@ public class PlayerController : Photon.MonoBehaviour
     public void Dead()
     {
       // Pausing is disabled so the game-over screen cannot be covered by the menu.
-      MenuManager.Instance.canPause = false;
+      // Dead also runs on the copies that other clients see, and those clients play on.
+      if(photonView.isMine) {
+        MenuManager.Instance.canPause = false;
+      }
       isDead = true;
 
       gameObject.layer = 11;
@@ -395,7 +398,7 @@ public class PlayerController : Photon.MonoBehaviour
 
       GameOver();
 
-      if(GameManager.Instance.isMobileVersion) {
+      if(GameManager.Instance.isMobileVersion && photonView.isMine) {
         // Mobile has no restart input, so the game returns to the menu on its own after 3 seconds.
         StartCoroutine(RestartGameCoroutine());
       }

@@ -402,7 +402,7 @@ public class PlayerWeapon : Photon.MonoBehaviour
 
             // The drop must run before ChangeWeaponType(0), since it reads weaponType and
             // currentAmmo and that call clears both.
-            ReleaseWeaponRpc();
+            ReleaseWeaponRpc(currentAmmo);
             ChangeWeaponType(0);
             HandleCurrentWeaponPad(0);
 
@@ -411,7 +411,7 @@ public class PlayerWeapon : Photon.MonoBehaviour
             if(photonView.isMine){
                 // Both RPCs are buffered and sent in this order, so late joiners also replay the
                 // drop before the switch to disarmed.
-                photonView.RPC("ReleaseWeaponRpc", PhotonTargets.AllBufferedViaServer);
+                photonView.RPC("ReleaseWeaponRpc", PhotonTargets.AllBufferedViaServer, currentAmmo);
                 photonView.RPC("ChangeWeaponType", PhotonTargets.AllBufferedViaServer, 0);
                 HandleCurrentWeaponPad(0);
             }
@@ -419,11 +419,12 @@ public class PlayerWeapon : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// In online play this runs on every client and each one calls InstantiateSceneObject, so a
-    /// single drop can create one pickup per client.
+    /// In online play this runs on every client, but only the master client's InstantiateSceneObject
+    /// creates the pickup. Its copy of this weapon never counts the dropper's ammo, so the dropper
+    /// sends it.
     /// </summary>
     [PunRPC]
-    public void ReleaseWeaponRpc()
+    public void ReleaseWeaponRpc(int ammoAmount)
     {
         GameObject pickupGO = null;
 
@@ -457,7 +458,7 @@ public class PlayerWeapon : Photon.MonoBehaviour
             {
                 // The pickup keeps the remaining ammo, so dropping and picking the gun back up
                 // keeps its count.
-                pickupWeapon.currentAmmoAmount = currentAmmo;
+                pickupWeapon.currentAmmoAmount = ammoAmount;
                 pickupWeapon.weaponType = weaponType;
 
                 pickupWeapon.KnockBackReversi(pickupGO, 0, 0);
