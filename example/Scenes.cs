@@ -139,6 +139,7 @@ public static class Scenes
             });
         Engine.RegisterPrefab("PickupWeaponRevolver", () => Pickup("PickupWeaponRevolver", PlayerWeapon.WeaponType.Revolver, 12));
         Engine.RegisterPrefab("PickupWeaponMachineGun", () => Pickup("PickupWeaponMachineGun", PlayerWeapon.WeaponType.MachineGun, 60));
+        Engine.RegisterPrefab("PickupWeaponBazooka", () => Pickup("PickupWeaponBazooka", PlayerWeapon.WeaponType.Bazooka, 5));
         Engine.RegisterPrefab("PickupWeaponBouncingBall", () => Pickup("PickupWeaponBouncingBall", PlayerWeapon.WeaponType.BouncingBall, 10));
         Engine.RegisterPrefab("TileGround", () => { GameObject go = Make("TileGround"); Sprite(go, "TileGround", 4, 4); return go; });
         Engine.RegisterPrefab("PointLightFollow", () =>

@@ -230,7 +230,7 @@ public class EnemyAlienGround : Photon.MonoBehaviour
         // Set first so trigger hits arriving during the rest of death handling are ignored.
         isDead = true;
         animator.SetTrigger("Dead");
-        KnockBack(angle, Random.Range(800, 100));
+        KnockBack(angle, Random.Range(100, 800));
         // The collider object moves to layer 11 so later collisions follow that layer's rules.
         enemyCollider.layer = 11;
         // Only the master client counts the kill, so each death is counted once across the room.

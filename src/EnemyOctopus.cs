@@ -202,7 +202,7 @@ public class EnemyOctopus : Photon.MonoBehaviour
         // Set first so later trigger hits are ignored.
         isDead = true;
         animator.SetTrigger("Dead");
-        KnockBack(angle, Random.Range(800, 100));
+        KnockBack(angle, Random.Range(100, 800));
         enemyCollider.layer = 11;
         // Kills count toward the level total only in story mode and only on the master client.
         if (PhotonNetwork.isMasterClient && GameManager.Instance.modeType == 0)

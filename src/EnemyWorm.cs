@@ -172,7 +172,7 @@ public class EnemyWorm : Photon.MonoBehaviour
     {
         isDead = true;
         animator.SetTrigger("Dead");
-        KnockBack(angle, Random.Range(800, 100));
+        KnockBack(angle, Random.Range(100, 800));
         enemyCollider.layer = 11;
         // Only the master client counts the kill, so it is counted once per room.
         if (PhotonNetwork.isMasterClient)

@@ -74,7 +74,7 @@ public class Obstacle : MonoBehaviour {
 		hitTime = hitTimeReset;
 
 		// Without an EnemyHealth in the parents the obstacle never dies, whatever damage it takes.
-		if(enemyHealth != null && enemyHealth.currentHP <= 0)
+		if(!isDead && enemyHealth != null && enemyHealth.currentHP <= 0)
 		{
 			//se o hp for 0, executa a rotina de morte
 			Dead();

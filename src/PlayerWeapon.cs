@@ -442,9 +442,7 @@ public class PlayerWeapon : Photon.MonoBehaviour
                 break;
 
             case WeaponType.Bazooka:
-                // The bazooka drops the bouncing ball pickup prefab, but weaponType is set to
-                // Bazooka below.
-                pickupGO = PhotonNetwork.InstantiateSceneObject("PickupWeaponBouncingBall", transform.position, Quaternion.identity, 0, null);
+                pickupGO = PhotonNetwork.InstantiateSceneObject("PickupWeaponBazooka", transform.position, Quaternion.identity, 0, null);
                 break;
             case WeaponType.BouncingBall:
                 pickupGO = PhotonNetwork.InstantiateSceneObject("PickupWeaponBouncingBall", transform.position, Quaternion.identity, 0, null);
